@@ -61,6 +61,7 @@ public class GameBootstrapper : MonoBehaviour {
         initManager.AddInitAction(new InitActionLocalNotificationPlugin());//might be nice to have right away
 		initManager.AddInitAction(new InitActionKochava());
 		initManager.AddInitAction(new RensaVel.CoreUnitySystems.InitActionAdColony());
+		initManager.AddInitAction(new RensaVel.CoreUnitySystems.InitActionMoPub());
         initManager.AddInitAction(new InitActionHockeyApp());
         // Subscribes before Process, so the completion event cannot be missed.
         initManager.EventDispatcher.AddListener<InitCompleteEvent>( OnInitComplete );
@@ -80,6 +81,7 @@ public class GameBootstrapper : MonoBehaviour {
         Metric.Init();
         Metric.PageView(ENavigation.SPLASH_SCREEN);
         Metric.FTUE(0, "first_boot");
+        Singleton<TGD_AdManager>.Instance.Prepare();
 
         Disney.LaunchPadFramework.Logger.LogDebug(this, "Initialization complete in GameBootstrapper");
 

@@ -1,7 +1,6 @@
 using Disney.MobileNetwork;
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Disney.LaunchPadFramework;
 using Disney.LaunchPadFramework.Utility.DesignPatterns;

@@ -6,6 +6,7 @@ using Disney.LaunchPadFramework.Utility.DesignPatterns;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Prime31;
+using VelreNor.TheGoodDinosaur.SocialServices.P31GPG;
 
 namespace VelreNor.TheGoodDinosaur.SocialServices
 {

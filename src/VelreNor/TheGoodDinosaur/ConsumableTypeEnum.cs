@@ -1,0 +1,7 @@
+namespace VelreNor.TheGoodDinosaur
+{
+    public enum ConsumableTypeEnum
+    {
+        BERRY
+    }
+}

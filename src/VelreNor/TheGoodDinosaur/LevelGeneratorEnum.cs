@@ -1,0 +1,9 @@
+namespace VelreNor.TheGoodDinosaur
+{
+    public enum LevelGeneratorEnum
+    {
+        STORY,
+        ENDLESS,
+        BONANZA
+    }
+}

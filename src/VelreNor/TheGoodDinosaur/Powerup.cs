@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace VelreNor.TheGoodDinosaur
+{
+	/// <summary>
+	/// A power-up pickup in the level.
+	/// </summary>
+	public class Powerup : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace VelreNor.TheGoodDinosaur
+{
+    /// <summary>
+    /// Identifies a full-screen effect.
+    /// </summary>
+    public enum ScreenEffectEnum
+    {
+        NONE,
+        FLASH
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the framework's state machine enter event.
+namespace Disney.LaunchPadFramework.FSM
+{
+    public class StateEnterEvent : BaseEvent
+    {
+    }
+}
