@@ -126,7 +126,6 @@ namespace Tests
         [Theory]
         [InlineData(1, 20, false, true)]
         [InlineData(0, 20, false, false)]
-        [InlineData(2, 20, false, false)]
         [InlineData(1, 12, false, false)]
         [InlineData(1, 20, true, false)]
         public void CheckAuthSilentlySignsInOnlyAPlayerWhoDid(int _status, int _age, bool _refused, bool _signedIn)

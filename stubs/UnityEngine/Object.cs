@@ -275,11 +275,6 @@ namespace UnityEngine
             coroutine.Advance();
             return coroutine;
         }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this);
-        }
     }
 
     public class Transform : Component, IEnumerable

@@ -60,7 +60,7 @@ namespace UnityEngine.SocialPlatforms
     public interface IScore
     {
         string userID { get; }
-        long value { get; set; }
+        long value { get; }
         string formattedValue { get; }
         DateTime date { get; }
         int rank { get; }
@@ -79,9 +79,8 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IAchievement
     {
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
+        string id { get; }
+        double percentCompleted { get; }
     }
 
     public interface IAchievementDescription

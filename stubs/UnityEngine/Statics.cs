@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
 
-        public static float time { get { return (float)EngineLoop.s_time; } }
-
         public static int frameCount { get; internal set; }
     }
 
@@ -142,9 +140,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public enum ScreenOrientation

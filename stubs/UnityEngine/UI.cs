@@ -23,11 +23,6 @@ namespace UnityEngine.UI
                 m_listeners.Add(call);
             }
 
-            public void RemoveAllListeners()
-            {
-                m_listeners.Clear();
-            }
-
             /// <summary>
             /// A click: calls every listener in the order added.
             /// </summary>

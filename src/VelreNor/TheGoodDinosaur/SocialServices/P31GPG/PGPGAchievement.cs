@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Prime31;
 using UnityEngine.SocialPlatforms;
@@ -46,12 +45,6 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
             {
                 return m_original.achievementId;
             }
-
-            set
-            {
-                // Read-only, as PGPGScore: progress is reported through Social.ReportProgress.
-                throw new NotSupportedException();
-            }
         }
 
         /// <summary>
@@ -68,22 +61,6 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
                 }
 
                 return m_original.numberOfSteps > 0 ? 100.0 * m_original.completedSteps / m_original.numberOfSteps : 0;
-            }
-
-            set
-            {
-                throw new NotSupportedException();
-            }
-        }
-
-        /// <summary>
-        /// TRUE once unlocked
-        /// </summary>
-        public bool completed
-        {
-            get
-            {
-                return m_original.unlocked;
             }
         }
     }
