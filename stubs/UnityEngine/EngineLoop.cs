@@ -91,7 +91,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Sync(GameObject _root)
         {
-            if (!s_objects.Contains(_root))
+            if (_root.m_destroyed)
                 return;
             foreach (MonoBehaviour behaviour in _root.m_components.OfType<MonoBehaviour>().ToList())
             {
