@@ -44,6 +44,9 @@ namespace Tests
         {
             Boot();
             MoPubAdManager ads = MoPubAdManager.Instance;
+            // The boot preloaded the results ads; showing them uses them up.
+            ads.ShowInterstitialAd("JourneyResults", null);
+            ads.ShowInterstitialAd("EndlessResults", null);
             string log = Capture(() =>
             {
                 ads.RequestInterstitial("JourneyResults", "");
@@ -136,6 +139,9 @@ namespace Tests
         {
             Boot();
             TGD_AdManager ads = Singleton<TGD_AdManager>.Instance;
+            // The results ads are preloaded too; shown outside the manager, one is used up.
+            Assert.True(ads.IsTriggerReady(EAdTriggers.ENDLESS_RESULTS) && ads.IsTriggerReady(EAdTriggers.JOURNEY_RESULTS));
+            MoPubAdManager.Instance.ShowInterstitialAd("JourneyResults", null);
             Assert.False(ads.IsTriggerReady(EAdTriggers.JOURNEY_RESULTS));
             bool? result = null;
             ads.ShowTrigger(EAdTriggers.JOURNEY_RESULTS, r => result = r);

@@ -75,6 +75,8 @@ namespace Tests
         public void ManagerPausesResumesAndRescalesItsObjects()
         {
             BootWithManager();
+            // A second manager in the scene takes no part.
+            new GameObject("Duplicate").AddComponent<GameStateObjectManager>();
             // The character's animator is on an inactive child.
             Animator[] all = { AnimatorOf(MakeAnimated(OBSTACLE_IMPACT)), AnimatorOf(MakeAnimated(CHARACTER_IMPACT, false)),
                 AnimatorOf(MakeAnimated(NO_IMPACT)) };

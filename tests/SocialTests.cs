@@ -4,6 +4,7 @@ using System.Linq;
 using Disney.MobileNetwork;
 using Prime31;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using VelreNor.TheGoodDinosaur;
 using VelreNor.TheGoodDinosaur.SocialServices;
@@ -156,12 +157,23 @@ namespace Tests
 
             SocialGameServicesManager.ScoreEntry[] entries = null;
             Manager.LoadLeaderboard(ELeaderboard.ENDLESS, e => entries = e);
+            Step(1f / 60f);
             Assert.Equal(new[] { "Bo", "Local Player", "Cy" }, entries.Select(e => e.userName));
             Assert.Equal(new long[] { 500, 400, 300 }, entries.Select(e => e.score));
             Assert.Equal(new long[] { 1, 2, 3 }, entries.Select(e => e.rank));
 
             Manager.DisplayLeaderboard(ELeaderboard.ENDLESS);
             Assert.Equal(ENDLESS_ID, PlayGameServices.leaderboardShown);
+
+            // Look-ups in flight together each get their own players; an unknown player fails its own.
+            IUserProfile[] both = null, one = null, unknown = null;
+            Social.LoadUsers(new[] { "p2", PlayGameServices.LOCAL_PLAYER_ID }, u => both = u);
+            Social.LoadUsers(new[] { "p3" }, u => one = u);
+            Social.LoadUsers(new[] { "nobody" }, u => unknown = u);
+            Step(1f / 60f);
+            Assert.Equal(new[] { "Bo", "Local Player" }, both.Select(u => u.userName));
+            Assert.Equal("Cy", one.Single().userName);
+            Assert.Empty(unknown);
         }
 
         [Fact]
@@ -186,6 +198,7 @@ namespace Tests
             PlayGameServices.setSignInRefused(false);
             Auth();
             Manager.LoadLeaderboard(ELeaderboard.ENDLESS, e => entries = e, startRange: 2, maxNumResults: 1);
+            Step(1f / 60f);
             Assert.Equal("Cy", Assert.Single(entries).userName);
             Assert.Equal(2, entries[0].rank);
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plug-in: its events, and the in-memory service's state on a hidden GameObject.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +23,7 @@ namespace Prime31
         public static event Action<string, List<GPGScore>> loadScoresSucceededEvent;
         public static event Action<string, string> loadScoresFailedEvent;
         public static event Action<GPGPlayerInfo, string> loadPlayerCompletedEvent;
+        public static event Action<string, string> loadPlayerFailedEvent;
 
         private static GPGManager m_instance;
 
@@ -104,9 +106,18 @@ namespace Prime31
             }
         }
 
-        internal static void PlayerLoaded( GPGPlayerInfo _player )
+        internal static IEnumerator PlayerLoaded( string _id )
         {
-            loadPlayerCompletedEvent?.Invoke( _player, null );
+            yield return null;
+            GPGPlayerInfo player;
+            if ( Instance.m_players.TryGetValue( _id, out player ) )
+            {
+                loadPlayerCompletedEvent?.Invoke( player, null );
+            }
+            else
+            {
+                loadPlayerFailedEvent?.Invoke( _id, "No player with ID " + _id );
+            }
         }
     }
 }

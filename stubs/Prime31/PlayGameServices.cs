@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games plug-in: an in-memory service with one local player; it answers at once through GPGManager's events.
+// Stand-in for the Google Play Games plug-in: an in-memory service with one local player; it answers through GPGManager's events, at once or, for a player look-up, on the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -117,15 +117,12 @@ namespace Prime31
         }
 
         /// <summary>
-        /// Answers with the player when known (the local player, or one with a score)
+        /// Answers on the next frame with the player when known (the local player, or one with a
+        /// score), else fails
         /// </summary>
         public static void loadPlayer( string _playerId )
         {
-            GPGPlayerInfo player;
-            if ( GPGManager.Instance.m_players.TryGetValue( _playerId, out player ) )
-            {
-                GPGManager.PlayerLoaded( player );
-            }
+            GPGManager.Instance.StartCoroutine( GPGManager.PlayerLoaded( _playerId ) );
         }
 
         public static void showAchievements()

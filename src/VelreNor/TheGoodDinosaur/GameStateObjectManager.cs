@@ -69,7 +69,7 @@ namespace VelreNor.TheGoodDinosaur
             if (m_instance == null)
             {
                 // The lists are created only for the first instance; a duplicate instance leaves
-                // its lists null and only logs.
+                // its lists null, logs and disables itself.
                 m_instance = this;
 
                 // Instantiate member variables
@@ -79,8 +79,10 @@ namespace VelreNor.TheGoodDinosaur
             }
             else
             {
-                // The duplicate is not destroyed, and it keeps its event listeners from OnEnable.
+                // The duplicate is not destroyed, but disabled so OnEnable never adds listeners that
+                // would walk its null lists.
                 Disney.LaunchPadFramework.Logger.LogFatal(this, "Multiple instances of Singleton class " + typeof(GameStateObjectManager).Name);
+                enabled = false;
             }
         }
 

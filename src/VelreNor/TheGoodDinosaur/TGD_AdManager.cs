@@ -48,7 +48,7 @@ namespace VelreNor.TheGoodDinosaur
         {
             // Ads are requested one at a time because the manager rejects a request while another
             // is loading.
-            string[] adsToLoad = { BERRY_BONUS_KEY, BONANZA_RESULTS_KEY };
+            string[] adsToLoad = { BERRY_BONUS_KEY, BONANZA_RESULTS_KEY, JOURNEY_RESULTS_KEY, ENDLESS_RESULTS_KEY };
             foreach(string name in adsToLoad)
             {
                 Disney.LaunchPadFramework.Logger.LogInfo(MoPubAdManager.Instance, "Loading ad: " + name);
@@ -297,8 +297,10 @@ namespace VelreNor.TheGoodDinosaur
         {
             if(m_currentCallback != null)
             {
-                m_currentCallback(_result);
+                // Cleared before the call, so an ad that the callback starts keeps its own callback.
+                Action<bool> callback = m_currentCallback;
                 m_currentCallback = null;
+                callback(_result);
             }
         }
 

@@ -32,9 +32,10 @@ namespace VelreNor.TheGoodDinosaur
             Selectable[] selectables = GetComponentsInChildren<Selectable>();
             foreach (Selectable selectable in selectables)
             {
-                // Calling Disable twice records false as the old state, and RestoreState would
-                // then leave those controls locked.
-                m_oldStates[selectable] = selectable.interactable;
+                // Only the first Disable records the old state, so calling it twice still lets
+                // RestoreState unlock those controls.
+                if (!m_oldStates.ContainsKey(selectable))
+                    m_oldStates[selectable] = selectable.interactable;
                 selectable.interactable = false;
             }
 

@@ -103,9 +103,10 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
                         //Only increment the difference to be save-fileless
                         double difference = newPercentComplete - oldPercentComplete;
                         // Example: 3 of 10 steps done (0.3) and progress 55 (0.55) gives 0.25 * 10
-                        // = 2.5, which is truncated to 2 steps. Only the difference is sent, so no
-                        // local record of earlier progress is needed.
-                        int steps = (int)( difference * numTotal );
+                        // = 2.5, which is truncated to 2 steps; rounding to 9 places first keeps 0.7 -
+                        // 0.6 from truncating to 0. Only the difference is sent, so no local record of
+                        // earlier progress is needed.
+                        int steps = (int)System.Math.Round( difference * numTotal, 9 );
                         
                         PlayGameServices.incrementAchievement( m_id, steps );
                     }

@@ -73,6 +73,12 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
             // callback then runs outside the lock.
             lock ( m_loadedPlayers )
             {
+                // The event is static and shared by all requests, so a player counts only while this
+                // request still waits for that ID.
+                if ( m_loadedPlayers.FindAll( loaded => loaded.playerId == _player.playerId ).Count ==
+                     System.Array.FindAll( m_userIDs, userID => userID == _player.playerId ).Length )
+                    return;
+
                 m_loadedPlayers.Add( _player );
                 
                 //Broadcast success once we've loaded everyone
@@ -92,8 +98,12 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
             
         }
 
-        private void Failed( string _message )
+        private void Failed( string _userID, string _message )
         {
+            // Failures of other requests' lookups are ignored by ID.
+            if ( System.Array.IndexOf( m_userIDs, _userID ) < 0 )
+                return;
+
             Cleanup();
             Logger.LogWarning( this, _message );
             m_callback( new IUserProfile[0] );
@@ -102,11 +112,13 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
         private void Setup()
         {
             GPGManager.loadPlayerCompletedEvent += Loaded;
+            GPGManager.loadPlayerFailedEvent += Failed;
         }
 
         private void Cleanup()
         {
             GPGManager.loadPlayerCompletedEvent -= Loaded;
+            GPGManager.loadPlayerFailedEvent -= Failed;
         }
     }
 }
