@@ -35,16 +35,16 @@ namespace RensaVel.CoreUnitySystems
 			ArrayList skusArray = settings["SKUs"] as ArrayList;
 			foreach(object sku in skusArray)
 			{
-				Dictionary<string,object> d = sku as Dictionary<string,object>;
+				Dictionary<string,object> skuEntry = sku as Dictionary<string,object>;
 
-				foreach(string name in d.Keys)
+				foreach(string name in skuEntry.Keys)
 				{
 					// The SKU key is upper-cased before comparing, so targetSkuName must already
 					// be upper case to match.
 					if(name.ToUpper() != targetSkuName)
 						continue;
 					
-					Dictionary<string, object> skuDetails = d[name] as Dictionary<string,object>;
+					Dictionary<string, object> skuDetails = skuEntry[name] as Dictionary<string,object>;
 					if(!skuDetails.ContainsKey("Interstitials"))
 						continue;
 					
@@ -62,13 +62,13 @@ namespace RensaVel.CoreUnitySystems
 								continue;
 
 							string adSetString = variation["AdSet"] as string;
-							string name2 = current["Name"] as string;
+							string adName = current["Name"] as string;
 							
-							Disney.LaunchPadFramework.Logger.LogInfo(this, "Adding MoPub Ad: " + name2 + " - " + adSetString);
+							Disney.LaunchPadFramework.Logger.LogInfo(this, "Adding MoPub Ad: " + adName + " - " + adSetString);
 							// Add throws if two matching variations share the same Name, so
 							// settings must hold at most one Device/Orientation match per
 							// interstitial.
-							adUnitNamesToIDs.Add(name2, adSetString);
+							adUnitNamesToIDs.Add(adName, adSetString);
 						}
 					}
 				}
