@@ -255,7 +255,7 @@ namespace VelreNor.TheGoodDinosaur
             // to 1, for example 150/100.
             if (shopData.Cost > 0)
             {
-                ImgFill.fillAmount = (float)ConsumableManager.GetQuantity<int>(ConsumableTypeEnum.BERRY) / (float)shopData.Cost;
+                ImgFill.fillAmount = (float)ConsumableManager.GetQuantity<int>(ConsumableTypeEnum.BERRY) / shopData.Cost;
             }
 
             // Hide the text underneath the cost if the item is unlocked
@@ -264,17 +264,17 @@ namespace VelreNor.TheGoodDinosaur
 
         private ShopItem FindClosestItem()
         {
-            ShopItem rc = null;
+            ShopItem closestItem = null;
 
             foreach (var shopItem in m_shopItems)
             {
                 // Strict less-than keeps the earlier item on a tie, and an empty list gives null.
-                if (rc == null || shopItem.DistanceFromCenter < rc.DistanceFromCenter)
+                if (closestItem == null || shopItem.DistanceFromCenter < closestItem.DistanceFromCenter)
                 {
-                    rc = shopItem;
+                    closestItem = shopItem;
                 }
             }
-            return rc;
+            return closestItem;
         }
 
         override protected void Update()
