@@ -10,7 +10,7 @@ namespace VelreNor.TheGoodDinosaur.SocialServices.P31GPG
     /// ID to Play Games.
     /// This is a bit hacky to handle logic that should be a member
     /// function of the Prime31GooglePlayGames class itself. However
-    /// we do not want to include animation plugin code in this project
+    /// we do not want to modify the plugin code in this project
     /// so we must develop a workaround extension class as such.
     /// </summary>
     public class PGPGReportScoreRequest
