@@ -22,7 +22,7 @@ namespace Tests
             return log.ToString();
         }
 
-        // Job 2: the boot's InitActionMoPub hands the configured SKU's sets for this screen size to MoPubAdManager.
+        // The boot's InitActionMoPub hands the configured SKU's sets for this screen size to MoPubAdManager.
         [Theory]
         [InlineData(1280, 720, 320f, "phone")]
         [InlineData(2048, 1536, 264f, "tablet")]
@@ -38,7 +38,7 @@ namespace Tests
             Assert.True(MoPubHelper.IsInterstitalAdReady("googleplay-" + _device + "-berry-bonus"));
         }
 
-        // Job 3: one request in flight, ready once loaded, the dismiss callback fires once.
+        // One request in flight, ready once loaded, the dismiss callback fires once.
         [Fact]
         public void MoPubInterstitials_LoadOneAtATimeAndCallBackOnceOnDismiss()
         {
@@ -81,7 +81,7 @@ namespace Tests
             Assert.False(ads.IsInterstitialAdReady("Unknown"));
         }
 
-        // Job 4, under age: preloaded MoPub ads show behind the overlay with the sound off.
+        // Under age: preloaded MoPub ads show behind the overlay with the sound off.
         [Fact]
         public void AdTrigger_UnderAge_ShowsMoPubBehindTheOverlay()
         {
@@ -114,7 +114,7 @@ namespace Tests
             Assert.True(ads.IsTriggerReady(EAdTriggers.BERRY_BONUS));
         }
 
-        // Job 4, of age: the same trigger goes through AdColony.
+        // Of age: the same trigger goes through AdColony.
         [Fact]
         public void AdTrigger_OfAge_ShowsAdColony()
         {
@@ -150,7 +150,7 @@ namespace Tests
             Assert.False(AudioManager.AllDisabled);
         }
 
-        // Job 5: the button hides itself on Awake unless the saved age is 13 or more.
+        // The button hides itself on Awake unless the saved age is 13 or more.
         [Theory]
         [InlineData(-1, false)]
         [InlineData(12, false)]
